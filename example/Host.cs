@@ -120,6 +120,7 @@ public static class Host
         lm.play.hitPoints = 100;
         ads.GetComponent<AplovinAd>().fpsMainPlayer = lm.Player;
         Fill(lm);
+        lm.Health.maxValue = 100;
         for (int i = 0; i < lm.m_levels.Length; i++)
         {
             GameObject start = new GameObject("Start" + i);

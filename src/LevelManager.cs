@@ -71,6 +71,8 @@ public class LevelManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        //on every start time scale is 1, also after a reload from pause or death
+        Time.timeScale = 1;
 
         if (AdsManager.instance)
         {
@@ -445,10 +447,44 @@ public class LevelManager : MonoBehaviour
 
     public void FreeCoinsAdBtnFun()
     {
+        ShowRewardedVideo(HandleFreeCoinsResult);
     }
 
     public void ReviveAdBtnFun()
     {
+        ShowRewardedVideo(HandleReviveResult);
+    }
+
+    /// <summary>
+    /// Uses the Unity Ads placement "rewardedVideo", as the menu does. Only ShowResult.Finished rewards.
+    /// </summary>
+    void ShowRewardedVideo(System.Action<ShowResult> handler)
+    {
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = handler;
+        Advertisement.Show("rewardedVideo", options);
+    }
+
+    private void HandleFreeCoinsResult(ShowResult result)
+    {
+        // Each finished video adds 100 cash, as in the menu.
+        if (result == ShowResult.Finished)
+            PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") + 100);
+    }
+
+    private void HandleReviveResult(ShowResult result)
+    {
+        // A finished video undoes PlayerDiedFun and gives full health, so play goes on. Otherwise the revive
+        // panel stays and declining still fails the level.
+        if (result == ShowResult.Finished)
+        {
+            RevivePanel.SetActive(false);
+            if (AplovinAd.instance)
+                AplovinAd.instance.fpsMainPlayer.SetActive(true);
+            LevelPanels[6].SetActive(true);
+            Time.timeScale = 1;
+            play.hitPoints = Health.maxValue;
+        }
     }
 
     public void reloadThroughCashFun()

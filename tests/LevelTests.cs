@@ -1,4 +1,4 @@
-// The level's jobs (PLAN.md 9 to 16), the unlock that only rises, and the third failure.
+// The level's jobs (PLAN.md 9 to 16), a reload from pause, the unlock that only rises, and the third failure.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -120,6 +120,30 @@ public class LevelTests
         Assert.True(((LevelManager)Host.manager).RateUsPanel.activeSelf);
         Game.Play("ReloadBtnFun", "PlayerDiedFun", "LevelFailedFun");
         Assert.False(((LevelManager)Host.manager).RateUsPanel.activeSelf);
+    }
+
+    [Fact]
+    public void FinishedVideosReviveAndPayAndOthersDoNot()
+    {
+        LevelManager l = Game.Level(0, "set hitPoints 0", "PlayerDiedFun", "ad skipped", "ReviveAdBtnFun", "FreeCoinsAdBtnFun");
+        Assert.True(l.RevivePanel.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(0, Game.Cash);
+        Game.Play("ad finished", "ReviveAdBtnFun", "FreeCoinsAdBtnFun", "wait 1.1");
+        Assert.False(l.RevivePanel.activeSelf);
+        Assert.True(l.Player.activeSelf && l.LevelPanels[6].activeSelf);
+        Assert.Equal(1, l.Timer);
+        Assert.Equal(100, l.Health.value);
+        Assert.Equal(100, Game.Cash);
+    }
+
+    [Fact]
+    public void ALevelReloadedFromPauseRuns()
+    {
+        Game.Level(0, "PausedBtnFun", "ReloadBtnFun", "wait 3");
+        LevelManager l = (LevelManager)Host.manager;
+        Assert.Equal(3, l.Timer);
+        Assert.True(l.Logic.activeSelf);
     }
 
     [Fact]

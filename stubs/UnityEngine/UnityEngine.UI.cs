@@ -9,6 +9,7 @@ namespace UnityEngine.UI
     public class Slider : Behaviour
     {
         public float value;
+        public float maxValue = 1;
     }
 
     public class Image : Behaviour
