@@ -70,18 +70,18 @@ public class MainMenuManager : MonoBehaviour
         PlayerPrefs.SetInt("Gun0", 1);
 
         //setting PlayerPref check and according to that provide value with respective slider
-        if (PlayerPrefs.GetFloat("Volume") != 0.0f)
+        if (PlayerPrefs.HasKey("Volume"))
         {
-            // A stored 0 counts as unset, so a volume saved at 0 is not restored and the slider
-            // keeps its scene value.
+            // Any saved volume is restored, 0 (mute) included. Unsaved, the slider keeps its scene
+            // value.
             SettingAudioSlider.value = PlayerPrefs.GetFloat("Volume");
             AudioListenerValue();
         }
 
         //setting PlayerPref check and according to that provide value with respective slider
-        if (PlayerPrefs.GetFloat("Senstivity") != 0.0f)
+        if (PlayerPrefs.HasKey("Senstivity"))
         {
-            // Same rule for sensitivity: a saved 0 is ignored.
+            // Same rule for sensitivity: a saved 0 is restored too.
             SettingSensSlider.value = PlayerPrefs.GetFloat("Senstivity");
             SensListenerValue();
         }

@@ -23,6 +23,13 @@ public class MenuTests
         Assert.Equal(0.4f, AudioListener.volume);
         Assert.Equal(7, m.SettingSensSlider.value);
         Assert.Equal("350", m.TotalText.text);
+
+        PlayerPrefs.SetFloat("Volume", 0);
+        PlayerPrefs.SetFloat("Senstivity", 0);
+        m = Game.Menu();
+        Assert.Equal(0, m.SettingAudioSlider.value);
+        Assert.Equal(0, AudioListener.volume);
+        Assert.Equal(0, m.SettingSensSlider.value);
     }
 
     [Fact]

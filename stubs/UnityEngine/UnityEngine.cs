@@ -147,6 +147,8 @@ namespace UnityEngine
     {
         public static SortedDictionary<string, object> saved = new SortedDictionary<string, object>(); // host: kept for the run
 
+        public static bool HasKey(string key) { return saved.ContainsKey(key); }
+
         public static int GetInt(string key) { return saved.TryGetValue(key, out object v) && v is int i ? i : 0; }
 
         public static void SetInt(string key, int value) { saved[key] = value; }
