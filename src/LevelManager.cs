@@ -177,8 +177,9 @@ public class LevelManager : MonoBehaviour
         // Cash is read every frame so a reload purchase shows at once.
         totalCashText.text = PlayerPrefs.GetInt("TotalCash").ToString();
 
-        //if user pressed escape key then pause the game
-        if (Input.GetKeyUp(KeyCode.Escape))
+        //if user pressed escape key then pause or resume the game, but not from the revive, failed
+        //or completed panel
+        if (Input.GetKeyUp(KeyCode.Escape) && !RevivePanel.activeSelf && !LevelPanels[1].activeSelf && !LevelPanels[2].activeSelf)
         {
             PausedBtnFun();
         }
@@ -421,7 +422,13 @@ public class LevelManager : MonoBehaviour
 
     public void NextBtnFun()
     {
-        // The same scene reloads, and Start then reads the incremented "SelectedLevel".
+        // The same scene reloads, and Start then reads the incremented "SelectedLevel". After the
+        // last level there is no next one, so Next goes to the main menu.
+        if (PlayerPrefs.GetInt("SelectedLevel") + 1 >= m_levels.Length)
+        {
+            HomeBtnFun();
+            return;
+        }
         PlayerPrefs.SetInt("SelectedLevel", PlayerPrefs.GetInt("SelectedLevel") + 1);
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
         if (AdsManager.instance)

@@ -100,11 +100,12 @@ public class LevelTests
     [Fact]
     public void DeathShowsReviveAndDecliningFails()
     {
-        LevelManager l = Game.Level(0, "PlayerDiedFun");
+        LevelManager l = Game.Level(0, "PlayerDiedFun", "key Escape", "key Escape");
         Assert.Equal(0, Time.timeScale);
         Assert.True(l.RevivePanel.activeSelf);
         Assert.False(l.Player.activeSelf || l.LevelPanels[6].activeSelf);
-        Game.Play("LevelFailedFun");
+        Game.Play("LevelFailedFun", "key Escape", "key Escape");
+        Assert.Equal(0, Time.timeScale);
         Assert.False(l.RevivePanel.activeSelf);
         Assert.True(l.Player.activeSelf);
         Assert.Equal("1,4", Game.Shown(l.LevelPanels));
@@ -173,6 +174,9 @@ public class LevelTests
         Assert.True(((LevelManager)Host.manager).m_levels[3].Level_Object.activeSelf);
         Game.Play("HomeBtnFun");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.IsType<MainMenuManager>(Host.manager);
+        Game.Level(19);
+        Game.Play("NextBtnFun");
         Assert.IsType<MainMenuManager>(Host.manager);
     }
 }
