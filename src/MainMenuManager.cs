@@ -331,7 +331,7 @@ public class MainMenuManager : MonoBehaviour
         }
 
         //if current panel is mission panel and also any mission is selected then mission is selected and load the level
-        if (m_currentPanel == 3 && MissionSelect != -1)
+        else if (m_currentPanel == 3 && MissionSelect != -1)
         {
             // LevelManager reads this key on start. Scene 1 holds missions and scene 2 holds
             // survival.
