@@ -1,4 +1,4 @@
-// The level's jobs (PLAN.md 9 to 16), a reload from pause, the unlock that only rises, and the third failure.
+// The level's jobs, a reload from pause, the unlock that only rises, and the third failure.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;

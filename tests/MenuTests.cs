@@ -1,4 +1,4 @@
-// The main menu's jobs (PLAN.md 1 to 8) and the gun shop's prices.
+// The main menu's jobs and the gun shop's prices.
 using System.IO;
 using System.Linq;
 using UnityEngine;
