@@ -96,7 +96,7 @@ public static class Host
         MainMenuManager mm = Obj("MainMenuManager").AddComponent<MainMenuManager>();
         Fill(mm);
         mm.Bars.AddComponent<Image>();
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < sizes["Missions"]; i++)
         {
             GameObject mission = new GameObject("Mission" + i);
             mission.transform.SetParent(mm.Missions.transform);
@@ -216,7 +216,7 @@ public static class Host
         Console.WriteLine("texts: " + string.Join(", ", objects.Select(o => o.GetComponent<Text>()).Where(t => t).Select(t => t.name + "=" + t.text)));
         Console.WriteLine("sliders: " + string.Join(", ", objects.Select(o => o.GetComponent<Slider>()).Where(s => s).Select(s => s.name + "=" + s.value)));
         if (manager is MainMenuManager mm)
-            Console.WriteLine("missions (interactable, alpha): " + string.Join(", ", Enumerable.Range(0, 20).Select(i => mm.Missions.transform.GetChild(i))
+            Console.WriteLine("missions (interactable, alpha): " + string.Join(", ", Enumerable.Range(0, sizes["Missions"]).Select(i => mm.Missions.transform.GetChild(i))
                 .Select(t => t.name + " " + t.GetComponent<Button>().interactable + " " + t.GetComponent<CanvasGroup>().alpha)));
         if (manager is LevelManager lm)
         {
